@@ -77,6 +77,7 @@ public class MenuManager : MonoBehaviour {
 
     public void onTapButtonSE()
     {
+        SoundControl.Instance.playSE("s_button", false);
     }
 
     public void onTapSoundConfig()
