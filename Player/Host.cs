@@ -60,9 +60,10 @@ public static class Host
         }
         else
         {
-            StageManager.Instance.StageNumber = int.Parse(what);
-            StageManager.Instance.isSelected = true;
-            fader.StartFade(int.Parse(what));
+            var stageManager = StageManager.Instance;
+            stageManager.StageNumber = int.Parse(what);
+            stageManager.isSelected = true;
+            fader.StartFade(stageManager.StageNumber);
         }
         Engine.Run(0);
     }
@@ -76,12 +77,13 @@ public static class Host
         if (words.Length == 2 && words[0] == "tap")
         {
             var target = GameObject.Find(words[1]);
-            if (target == null || target.GetComponent<Button>() == null || !Reachable(target))
+            var button = target == null ? null : target.GetComponent<Button>();
+            if (button == null || !Reachable(target))
             {
                 Console.WriteLine("cannot tap " + words[1]);
                 return;
             }
-            target.GetComponent<Button>().onClick.Invoke();
+            button.onClick.Invoke();
             Engine.Run(0);
         }
         else if (words.Length == 3 && words[0] == "drop")
@@ -151,23 +153,13 @@ public static class Host
     /// </summary>
     private static void BuildScene(string scene)
     {
-        if (scene != "stage10" && scene != "stage11" && scene != "ending")
+        var builders = new Dictionary<string, Action<GameObject>> { ["stage10"] = BuildStage10, ["stage11"] = BuildStage11, ["ending"] = BuildEnding };
+        if (!builders.TryGetValue(scene, out var build))
         {
             return;
         }
         var root = Make(scene, null, active: false);
-        if (scene == "ending")
-        {
-            BuildEnding(root);
-        }
-        else if (scene == "stage10")
-        {
-            BuildStage10(root);
-        }
-        else
-        {
-            BuildStage11(root);
-        }
+        build(root);
         WireAll();
         root.SetActive(true);
     }
