@@ -98,9 +98,10 @@ public static class Host
             GameObject.FindGameObjectWithTag("Manager").GetComponent<ActionManager>().OnDropItem(item, target);
             Engine.Run(0);
         }
-        else if (words.Length == 2 && words[0] == "wait")
+        else if (words.Length == 2 && words[0] == "wait"
+            && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds))
         {
-            Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+            Engine.Run(seconds);
         }
         else if (line.Trim() == "screen")
         {

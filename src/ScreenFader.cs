@@ -57,7 +57,8 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
 
     /// <summary>
     /// The stage number is 1-based. For example, 3 loads scene "stage3" and uses caption index 2. A
-    /// stage of 0 or below makes the caption lookup throw.
+    /// stage of 0 or below makes the caption lookup throw; a stage past the 25 titles, such as a special
+    /// stage, gets no caption.
     /// </summary>
     public void StartFade(int stage)
     {
@@ -168,6 +169,10 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
 
     private string getSceneText(int stage)
     {
+        if (stage > Const.ChangeSceneText.Count)
+        {
+            return "";
+        }
         // Chinese (Traditional) is checked before Chinese (Simplified). Chinese, Korean and
         // English are chosen as in LocalizeUtil, and everything else gets the Const text.
         if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseTW())

@@ -6,7 +6,8 @@ public class FadeTests
     [Fact]
     public void StageTenFadesInWithItsTitleThenLoadsWithItsBgm()
     {
-        var output = World.Start("10", SystemLanguage.Japanese, "wait 0.5");
+        Assert.StartsWith("lines:", World.Start("10", SystemLanguage.Japanese, "wait half"));
+        var output = World.Type("wait 0.5");
         Assert.Equal("sprite1", World.Sprite("imageFadeTarget"));
         Assert.Equal(Const.ChangeSceneText[9], World.Text("sceneText").text);
         Assert.Equal("font_jp", World.Text("sceneText").font.name);
@@ -44,11 +45,12 @@ public class FadeTests
     [InlineData(16, "sprite1", "BGM_stage_change_2")]
     [InlineData(17, "sprite2", "BGM_stage_change_2")]
     [InlineData(25, "spriteSp", "s_cl_g")]
+    [InlineData(31, "spriteSp", "s_cl_g")]
     public void EachTaleHasItsPictureAndTheLastStageHidesTheBanner(int stage, string sprite, string sound)
     {
         var output = World.Start(stage.ToString(), SystemLanguage.English, "wait 0.5");
         Assert.Equal(sprite, World.Sprite("imageFadeTarget"));
-        Assert.Equal(ConstEn.ChangeSceneText[stage - 1], World.Text("sceneText").text);
+        Assert.Equal(stage <= 25 ? ConstEn.ChangeSceneText[stage - 1] : "", World.Text("sceneText").text);
         Assert.Contains("[sound] " + sound, output);
         output += World.Type("wait 1.1");
         Assert.Contains("[scene] stage" + stage, output);
