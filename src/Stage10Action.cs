@@ -113,7 +113,7 @@ public class Stage10Action : MonoBehaviour {
         // registered.
         if (managerObj != null)
         {
-            managerObj.GetComponent<ActionManager>().AddAction(new ActionManager.ItemDropAction(ItemUseAction));
+            managerObj.GetComponent<ActionManager>().AddAction(ItemUseAction);
         }
     }
 

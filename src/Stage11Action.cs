@@ -111,7 +111,7 @@ public class Stage11Action : MonoBehaviour {
         // registered.
         if (managerObj != null)
         {
-            managerObj.GetComponent<ActionManager>().AddAction(new ActionManager.ItemDropAction(ItemUseAction));
+            managerObj.GetComponent<ActionManager>().AddAction(ItemUseAction);
         }
     }
 
