@@ -129,7 +129,7 @@ public class EndingManager : MonoBehaviour {
 
     IEnumerator showText()
     {
-        if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isJapanese())
+        if (LocalizeUtil.Instance.isJapanese())
         {
             yield return new WaitForSeconds(3f);
             textEnd.text = "つ";

@@ -20,7 +20,7 @@ public class GameOverManager : MonoBehaviour
 
     public void OnTapRetryStageFromMenu()
     {
-        SceneManager.LoadScene("stage" + SingletonMonoBehaviour<StageManager>.Instance.StageNumber);
+        SceneManager.LoadScene("stage" + StageManager.Instance.StageNumber);
     }
 
     public void OnTapOtherStageFromMenu()

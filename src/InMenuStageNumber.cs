@@ -10,18 +10,18 @@ public class InMenuStageNumber : MonoBehaviour
     {
         // Stages up to 30 get a localized "label + number" text; any higher number shows "SP"
         // instead. Example: stage 12 in English reads "Stage12", with no space.
-        if (SingletonMonoBehaviour<StageManager>.Instance.StageNumber <= 30)
+        if (StageManager.Instance.StageNumber <= 30)
         {
-            if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseCH()) {
-                stageText.text = "关卡" + SingletonMonoBehaviour<StageManager>.Instance.StageNumber;
-            } else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseTW()) {
-                stageText.text = "關卡" + SingletonMonoBehaviour<StageManager>.Instance.StageNumber;
-            } else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isKorea()) {
-                stageText.text = "스테이지" + SingletonMonoBehaviour<StageManager>.Instance.StageNumber;
-            } else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isEnglish()) {
-                stageText.text = "Stage" + SingletonMonoBehaviour<StageManager>.Instance.StageNumber;
+            if (LocalizeUtil.Instance.isChineseCH()) {
+                stageText.text = "关卡" + StageManager.Instance.StageNumber;
+            } else if (LocalizeUtil.Instance.isChineseTW()) {
+                stageText.text = "關卡" + StageManager.Instance.StageNumber;
+            } else if (LocalizeUtil.Instance.isKorea()) {
+                stageText.text = "스테이지" + StageManager.Instance.StageNumber;
+            } else if (LocalizeUtil.Instance.isEnglish()) {
+                stageText.text = "Stage" + StageManager.Instance.StageNumber;
             } else {
-                stageText.text = "ステージ" + SingletonMonoBehaviour<StageManager>.Instance.StageNumber;
+                stageText.text = "ステージ" + StageManager.Instance.StageNumber;
             }
         }
         else
@@ -30,6 +30,6 @@ public class InMenuStageNumber : MonoBehaviour
         }
 
         // The font is set even for "SP", so it always follows the current language.
-        stageText.font = SingletonMonoBehaviour<LocalizeUtil>.Instance.getStageNumberFont();
+        stageText.font = LocalizeUtil.Instance.getStageNumberFont();
     }
 }

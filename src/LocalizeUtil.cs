@@ -108,7 +108,7 @@ public class LocalizeUtil : SingletonMonoBehaviour<LocalizeUtil> {
     {
         // Only the singleton instance survives scene loads. Extra copies stay in their scene and
         // go away with it.
-        if (this != SingletonMonoBehaviour<LocalizeUtil>.Instance)
+        if (this != Instance)
         {
             return;
         }

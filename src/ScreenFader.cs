@@ -34,7 +34,7 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
     
     private void Awake()
     {
-        if (this != SingletonMonoBehaviour<ScreenFader>.Instance)
+        if (this != Instance)
         {
             // Destroy(this) removes only the duplicate component. Its GameObject stays.
             Destroy(this);
@@ -79,21 +79,21 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
         BgmManager.Instance.StopImmediately();
 
         // stage type
-        if (SingletonMonoBehaviour<StageManager>.Instance.getStageType() == StageManager.StageType.Taka)
+        if (StageManager.Instance.getStageType() == StageManager.StageType.Taka)
         {
             imageFadeTarget.GetComponent<Image>().sprite = sprite0;
 
             //sound
             SoundControl.Instance.playSE("BGM_stage_change_2", false);
         }
-        else if (SingletonMonoBehaviour<StageManager>.Instance.getStageType() == StageManager.StageType.Turu)
+        else if (StageManager.Instance.getStageType() == StageManager.StageType.Turu)
         {
             imageFadeTarget.GetComponent<Image>().sprite = sprite1;
 
             //sound
             SoundControl.Instance.playSE("BGM_stage_change_2", false);
         }
-        else if (SingletonMonoBehaviour<StageManager>.Instance.getStageType() == StageManager.StageType.Hana)
+        else if (StageManager.Instance.getStageType() == StageManager.StageType.Hana)
         {
             imageFadeTarget.GetComponent<Image>().sprite = sprite2;
 
@@ -109,25 +109,25 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
         }
 
         // Every branch assigns the same getFont() result.
-        if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseCH())
+        if (LocalizeUtil.Instance.isChineseCH())
         {
-            sceneText.font = SingletonMonoBehaviour<LocalizeUtil>.Instance.getFont();
+            sceneText.font = LocalizeUtil.Instance.getFont();
         }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseTW())
+        else if (LocalizeUtil.Instance.isChineseTW())
         {
-            sceneText.font = SingletonMonoBehaviour<LocalizeUtil>.Instance.getFont();
+            sceneText.font = LocalizeUtil.Instance.getFont();
         }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isKorea())
+        else if (LocalizeUtil.Instance.isKorea())
         {
-            sceneText.font = SingletonMonoBehaviour<LocalizeUtil>.Instance.getFont();
+            sceneText.font = LocalizeUtil.Instance.getFont();
         }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isEnglish())
+        else if (LocalizeUtil.Instance.isEnglish())
         {
-            sceneText.font = SingletonMonoBehaviour<LocalizeUtil>.Instance.getFont();
+            sceneText.font = LocalizeUtil.Instance.getFont();
         }
         else
         {
-            sceneText.font = SingletonMonoBehaviour<LocalizeUtil>.Instance.getFont();
+            sceneText.font = LocalizeUtil.Instance.getFont();
         }
         sceneText.text = getSceneText(stage);
 
@@ -175,19 +175,19 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
         }
         // Chinese (Traditional) is checked before Chinese (Simplified). Chinese, Korean and
         // English are chosen as in LocalizeUtil, and everything else gets the Const text.
-        if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseTW())
+        if (LocalizeUtil.Instance.isChineseTW())
         {
             return ConstZh_TW.ChangeSceneText[stage - 1];
         }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseCH())
+        else if (LocalizeUtil.Instance.isChineseCH())
         {
             return ConstZh_CN.ChangeSceneText[stage - 1];
         }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isKorea())
+        else if (LocalizeUtil.Instance.isKorea())
         {
             return ConstKo.ChangeSceneText[stage - 1];
         }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isEnglish())
+        else if (LocalizeUtil.Instance.isEnglish())
         {
             return ConstEn.ChangeSceneText[stage - 1];
         }
